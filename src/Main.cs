@@ -3,7 +3,6 @@ using BepInEx.IL2CPP;
 using BepInEx.Configuration;
 using GTFO.API;
 using HarmonyLib;
-using Il2CppInterop.Runtime.Injection;
 using System;
 using SNetwork;
 
