@@ -19,7 +19,7 @@ public static class Hooks
     [HarmonyPrefix]
     public static void GS_Lobby_OnMasterChanged()
     {
-        ZoneRandomizer.Log.Debug("Master changed");
+        Log.Debug("Master changed");
         LobbyMasterChanged?.Invoke();
     }
 
@@ -27,7 +27,7 @@ public static class Hooks
     [HarmonyPostfix]
     public static void GS_Lobby_Entered()
     {
-        ZoneRandomizer.Log.Debug("Lobby entered");
+        Log.Debug("Lobby entered");
         LobbyEnter?.Invoke();
     }
 
@@ -36,7 +36,7 @@ public static class Hooks
     [HarmonyPostfix]
     public static void CM_PageLoadout_Setup(CM_PageLoadout __instance)
     {
-        ZoneRandomizer.Log.Debug("Button callback");
+        Log.Debug("Button callback");
         // The handler is added every time Setup runs, so each extra call adds another subscriber
         // to the ready button.
         __instance.m_readyButton.OnBtnPressCallback += (Action<int>)((id) =>
