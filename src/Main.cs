@@ -68,7 +68,7 @@ namespace ZoneRandomizer;
 
         // Both events are registered on every player, because whoever is master answers requests
         // and the others receive seeds.
-        NetworkAPI.RegisterEvent<SeedInfo>(SeedInfo.NetworkIdentity, RecieveSeedInfo);
+        NetworkAPI.RegisterEvent<SeedInfo>(SeedInfo.NetworkIdentity, ReceiveSeedInfo);
         NetworkAPI.RegisterEvent<RequestSeedInfo>(RequestSeedInfo.NetworkIdentity, ReceiveSeedRequest);
 
         // Sub seed randomization is on by default, while the other options are off.
@@ -141,7 +141,7 @@ namespace ZoneRandomizer;
         }
     }
 
-    private void RecieveSeedInfo(ulong sender, SeedInfo seedInfo)
+    private void ReceiveSeedInfo(ulong sender, SeedInfo seedInfo)
     {
         // The received seed replaces any local one and reseeds GenerationRNG.
         Seed = seedInfo.Seed;
