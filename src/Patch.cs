@@ -19,14 +19,14 @@ public static class Patch
         public float MediMulti { get; private set; }
         public float ToolMulti { get; private set; }
 
-        public void Write(ExpeditionZoneData zoneData)
+        public void Save(ExpeditionZoneData zoneData)
         {
             AmmoMulti = zoneData.WeaponAmmoMulti;
             MediMulti = zoneData.HealthMulti;
             ToolMulti = zoneData.ToolAmmoMulti;
         }
 
-        public void Read(ExpeditionZoneData zoneData)
+        public void Restore(ExpeditionZoneData zoneData)
         {
             zoneData.WeaponAmmoMulti = AmmoMulti;
             zoneData.HealthMulti = MediMulti;
@@ -42,7 +42,7 @@ public static class Patch
         // The saved multipliers are taken before any change, so the shared zone data goes back to
         // its configured values once the zone is built.
         __state = default;
-        __state.Write(zoneData);
+        __state.Save(zoneData);
         // Each enabled option draws from the generator, so turning an option on or off changes
         // every value drawn after it.
         if (Main._randomizeSubSeed.Value)
@@ -86,7 +86,7 @@ public static class Patch
     {
         // Only the resource multipliers are restored; seed, light and consumable changes stay in
         // the zone data.
-        __state.Read(zoneData);
+        __state.Restore(zoneData);
         Log.Debug("");
     }
 }
